@@ -6,6 +6,11 @@ namespace VpDataProxy
     public class PlaneStatus
     {
         /// <summary>
+        /// コールサインを取得/設定します
+        /// </summary>
+        public string callsign { get; set; }
+
+        /// <summary>
         /// 緯度（十進度）を取得/設定します
         /// </summary>
         public double latitude { get; set; }

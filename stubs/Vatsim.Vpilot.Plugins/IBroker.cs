@@ -1,4 +1,6 @@
 // Stand-in for vPilot's plug-in SDK: vPilot's side of the session as a plug-in sees it.
+using System;
+
 namespace Vatsim.Vpilot.Plugins
 {
     /// <summary>
@@ -6,5 +8,19 @@ namespace Vatsim.Vpilot.Plugins
     /// </summary>
     public interface IBroker
     {
+        /// <summary>
+        /// An aircraft has joined the session.
+        /// </summary>
+        event EventHandler<AircraftAddedEventArgs> AircraftAdded;
+
+        /// <summary>
+        /// An aircraft of the session has moved.
+        /// </summary>
+        event EventHandler<AircraftUpdatedEventArgs> AircraftUpdated;
+
+        /// <summary>
+        /// An aircraft has left the session.
+        /// </summary>
+        event EventHandler<AircraftDeletedEventArgs> AircraftDeleted;
     }
 }
