@@ -53,7 +53,7 @@ namespace VpDataProxy
         public decimal MagVar { get; set; }
 
         /// <summary>
-        /// Turns a magnetic heading into true by adding the variation. When magVar is left at
+        /// Turns a magnetic heading into true by subtracting the variation, as HdgAndDist does. When magVar is left at
         /// double.MinValue, the point's own MagVar is used. The result keeps this point's MagVar.
         /// </summary>
         public GeoCoord ToMagHdgDist(double hdg, double nauticalMiles, double magVar=double.MinValue)
@@ -64,7 +64,7 @@ namespace VpDataProxy
             }
             // The heading goes from degrees to radians and the distance from nautical miles to
             // metres, e.g. 2 NM becomes 3704 m.
-            var dest = GeoOperator.DestinationByHdgAndDist(this, (hdg + magVar) * Math.PI / 180, nauticalMiles * 1852);
+            var dest = GeoOperator.DestinationByHdgAndDist(this, (hdg - magVar) * Math.PI / 180, nauticalMiles * 1852);
             dest.MagVar = MagVar;
             return dest;
         }

@@ -16,11 +16,11 @@ namespace VpDataProxy.Tests
             Assert.Equal(60, (double)back.TrueHDG, 4);
             Assert.Equal(0, dest.MagVar);
 
-            var magDest = start.ToMagHdgDist(67, 10);
+            var magDest = start.ToMagHdgDist((double)new HdgAndDist(60, 10) { MagVar = start.MagVar }.MagHDG, 10);
             Assert.Equal(dest.Latitude.Degrees, magDest.Latitude.Degrees);
             Assert.Equal(dest.Longitude.Degrees, magDest.Longitude.Degrees);
             Assert.Equal(-7, magDest.MagVar);
-            Assert.Equal(dest.Longitude.Degrees, start.ToMagHdgDist(50, 10, 10).Longitude.Degrees);
+            Assert.Equal(dest.Longitude.Degrees, start.ToMagHdgDist(70, 10, 10).Longitude.Degrees);
 
             var west = GeoOperator.HdgAndDistanceByTwoPoints(dest, start);
             Assert.InRange((double)west.TrueHDG, 240, 241);
