@@ -37,6 +37,11 @@ namespace Example
             }
 
             var status = LandingAnalyzer.AnalysisFlightData(samples, airports);
+            if (status == null)
+            {
+                Console.WriteLine("No runway at the touchdown");
+                return;
+            }
             Console.WriteLine("Airport: {0}, runway: {1}", status.Icao, status.Rwy.Designator);
             foreach (var td in status.Touchdowns)
             {

@@ -165,7 +165,12 @@ namespace VpDataProxy
             };
             // tds[0] is the first touchdown, and it alone decides the runway. This needs at least
             // one air-to-ground transition in the queue.
+            // If no runway matches, it returns null.
             var landingStatus = GetLangingRunway(airpots, tds[0]);
+            if (landingStatus == null)
+            {
+                return null;
+            }
             landingStatus.Touchdowns = FillTouchdownOffsets(landingStatus, tds);
             landingStatus.ThdStatus = RetrieveStatusOverThd(latestStateQueue.ToArray(), landingStatus.Rwy);
             return landingStatus;

@@ -48,6 +48,9 @@ namespace VpDataProxy.Tests
             Assert.Equal(420 - 430, td.y_offset, 0);
             Assert.Equal(-180, td.vertical_speed);
             Assert.Same(overThd, status.ThdStatus);
+
+            var offRunway = new Queue<PlaneStatus>(new[] { At(300, right: 150), At(350, true, right: 150) });
+            Assert.Null(LandingAnalyzer.AnalysisFlightData(offRunway, Airports));
         }
 
         [Fact]
