@@ -53,8 +53,9 @@ namespace VpDataProxy
         public decimal MagVar { get; set; }
 
         /// <summary>
-        /// Turns a magnetic heading into true by subtracting the variation, as HdgAndDist does. When magVar is left at
-        /// double.MinValue, the point's own MagVar is used. The result keeps this point's MagVar.
+        /// Turns a magnetic heading into true by subtracting the variation, as HdgAndDist does.
+        /// When magVar is left at double.MinValue, the point's own MagVar is used. The result
+        /// keeps this point's MagVar.
         /// </summary>
         public GeoCoord ToMagHdgDist(double hdg, double nauticalMiles, double magVar=double.MinValue)
         {

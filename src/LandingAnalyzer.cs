@@ -164,8 +164,7 @@ namespace VpDataProxy
                 }
             };
             // tds[0] is the first touchdown, and it alone decides the runway. This needs at least
-            // one air-to-ground transition in the queue.
-            // If no runway matches, it returns null.
+            // one air-to-ground transition in the queue. If no runway matches, it returns null.
             var landingStatus = GetLangingRunway(airpots, tds[0]);
             if (landingStatus == null)
             {
