@@ -54,7 +54,7 @@ namespace VpDataProxy
             {
                 // Adds the parts with the same sign, so negative angles are expected to carry the
                 // sign in every part. The Degrees setter does this through truncation.
-                return iDegrees + iMinutes / (decimal)60 + dSeconds / ((decimal)60 * (decimal)60);
+                return iDegrees + iMinutes / 60m + dSeconds / (60m * 60m);
             }
             set
             {
