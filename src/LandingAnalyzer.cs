@@ -162,7 +162,7 @@ namespace VpDataProxy
                 {
                     tds.Add(data[i - 1]);
                 }
-            };
+            }
             // tds[0] is the first touchdown, and it alone decides the runway. This needs at least
             // one air-to-ground transition in the queue. If no runway matches, it returns null.
             var landingStatus = GetLangingRunway(airpots, tds[0]);
